@@ -1,0 +1,9 @@
+public enum ItemType
+{
+    Safe,
+    Girl,
+    Hostage,
+    Ammo,
+    Health,
+    File
+}
