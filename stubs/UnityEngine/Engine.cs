@@ -76,7 +76,7 @@ namespace UnityEngine
         /// <summary>Makes an object (and its children) an asset: in no frame and no Find, never woken, kept across loads.</summary>
         public static GameObject KeepAsPrefab(GameObject go)
         {
-            foreach (Transform part in go.GetComponentsInChildren<Transform>())
+            foreach (Transform part in go.transform.Tree())
             {
                 part.gameObject.isAsset = true;
                 objects.Remove(part.gameObject);

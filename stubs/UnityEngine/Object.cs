@@ -175,6 +175,11 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray();
+        }
+
         public T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
