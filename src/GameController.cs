@@ -195,6 +195,7 @@ public class GameController : MonoBehaviour
         {
             PlayerPrefs.SetInt("curr_lvl", PlayerPrefs.GetInt("curr_lvl") + value);
             currentLvl = PlayerPrefs.GetInt("curr_lvl");
+            lvlTxt.text = currentLvl.ToString();
         }
         if (type == "xp")
         {
@@ -203,16 +204,18 @@ public class GameController : MonoBehaviour
             // xpNeeded must already be loaded from the level XML, or the threshold is 0 and any XP
             // passes it.
             nextTargetXp = xpNeeded;// Setting the current xp required to level up to the next level
+            xpText.text = currentXp.ToString() + "/" + nextTargetXp.ToString();
             if (currentXp >= nextTargetXp)
             {
-                // Keeps the overflow, e.g. 130 XP against a target of 100 stores 30. curr_lvl is
-                // not raised here, so the XML lookup reloads the target for the same level.
+                // Keeps the overflow, e.g. 130 XP against a target of 100 stores 30, and raises
+                // curr_lvl so the XML lookup loads the next level's target.
                 int delta = currentXp - nextTargetXp;
                 PlayerPrefs.SetInt("curr_xp", delta);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
                 // The recursive call with 0 reloads currentXp and repeats the check against the
                 // old xpNeeded before the XML is reread.
                 setHeaderUI("xp", 0);
+                setHeaderUI("lvl", 1);
                 TextAsset b = (TextAsset)Resources.Load("CustomData/PlayerLevels") as TextAsset;
                 readingXmlData(b.text);
                 
@@ -272,6 +275,7 @@ public class GameController : MonoBehaviour
         OpenTask(string.Empty);
         setHeaderUI("cash", 0);
         setHeaderUI("gold", 0);
+        setHeaderUI("lvl", 0);
         setHeaderUI("xp", 0);
         setHeaderUI("score", 0);
 
@@ -300,7 +304,7 @@ public class GameController : MonoBehaviour
         else if (!PlayerPrefs.HasKey("Level_Completed") || PlayerPrefs.GetString("Level_Completed").Equals("NotSet"))
         { //Check whether level 1 is opened or not
             PlayerPrefs.SetString("Level_Completed", "NotSet");
-            PlayerPrefs.SetString("Level2_Complete", "false");
+            PlayerPrefs.SetString("Level2_Completed", "false");
             OpenMenu("MainMenu");
      
         }
@@ -400,7 +404,7 @@ public class GameController : MonoBehaviour
         if (!PlayerPrefs.HasKey("Level_Completed") || PlayerPrefs.GetString("Level_Completed").Equals("NotSet"))
         { //Check whether level 1 is opened or not
             PlayerPrefs.SetString("Level_Completed", "NotSet");
-            PlayerPrefs.SetString("Level2_Complete", "false");
+            PlayerPrefs.SetString("Level2_Completed", "false");
             OpenMenu("MissionSelection");
 
         }
@@ -517,6 +521,29 @@ public class GameController : MonoBehaviour
                     cashTarget = 0;
                     cashValue = 0;
                     CashEffect.Stop();
+                }
+            }
+
+            // Gold counts up and is saved the same way as cash.
+            if (isGoldUpdated)
+            {
+                if (timerGold >= 0.0001f)
+                {
+                    timerGold = 0;
+                    goldCurrent += 10;
+                    goldTxt.color = Color.cyan;
+                    goldTxt.text = goldCurrent.ToString();
+                }
+
+                if (goldCurrent >= goldTarget)
+                {
+                    isGoldUpdated = false;
+                    setHeaderUI("gold", goldValue);
+                    goldTxt.color = Color.white;
+
+                    goldTarget = 0;
+                    goldValue = 0;
+                    GoldEffect.Stop();
                 }
             }
         }
@@ -720,8 +747,7 @@ public class GameController : MonoBehaviour
         CashEffect.Play();
     }
     /// <summary>
-    /// isGoldUpdated is set, but Update only advances cash, so gold values never reach the saved
-    /// total.
+    /// Like UpdateCash: total_gold changes when Update finishes counting.
     /// </summary>
     public void UpdateGold(int inc) {
         isCounter = true;

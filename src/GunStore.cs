@@ -65,9 +65,15 @@ public class GunStore : MonoBehaviour
         GunData = FindObjectOfType<GameDataReader>();
         GC = FindObjectOfType<GameController>();
 
-        // Only rifle sprites get a default "unpurchased" status. A sniper without a stored key
-        // reads as empty, which is not "unpurchased", so it is treated as owned.
+        // Every gun without a stored status starts "unpurchased".
         foreach (Sprite item in RifleSprites)
+        {
+            if (!PlayerPrefs.HasKey(item.name + "_status"))
+            {
+                PlayerPrefs.SetString(item.name + "_status", "unpurchased");
+            }
+        }
+        foreach (Sprite item in SniperSprites)
         {
             if (!PlayerPrefs.HasKey(item.name + "_status"))
             {
