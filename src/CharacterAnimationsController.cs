@@ -459,7 +459,7 @@ public class CharacterAnimationsController : MonoBehaviour
             if (HittingStrings != null && HittingStrings.Count() > 0)
             {                
                 hitIndex = Random.Range(0, HittingStrings.Count());
-                char_Animator.SetTrigger(HittingStrings[0]);
+                char_Animator.SetTrigger(HittingStrings[hitIndex]);
             }
 
             if(RunnnerRun==false&&type==typeOfChar.Runner)

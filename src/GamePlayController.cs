@@ -298,8 +298,7 @@ public class GamePlayController : MonoBehaviour {
         scoreTxt.text = myScore.ToString();
 
         PlayerPrefs.SetInt("PlayerGameScore", myScore);
-        // LevelBonus is overwritten with the score here, not with myBonus.
-        PlayerPrefs.SetInt("LevelBonus", myScore);
+        PlayerPrefs.SetInt("LevelBonus", myBonus);
     }
 
     /// <summary>

@@ -254,8 +254,8 @@ public class ShipEnemy : MonoBehaviour
 
     public float destroyTime = 0.5f;
     /// <summary>
-    /// Hits after death are ignored, so score and cash are granted only once. Death needs health
-    /// below zero, not at zero: 100 health taking two 50 hits ends at 0 and still alive.
+    /// Hits after death are ignored, so score and cash are granted only once. Death comes at zero
+    /// health or less: 100 health taking two 50 hits dies.
     /// </summary>
     public void getDamage(float value, Rigidbody bodyPart, bool isGrenadeDie)
     {
@@ -264,7 +264,7 @@ public class ShipEnemy : MonoBehaviour
 
         TotalHelath -= value;
 
-        if (TotalHelath < 0.0f)
+        if (TotalHelath <= 0.0f)
         {
             GamePlayController.Instance.addScoreBonus(score, cashReward);
 
