@@ -31,37 +31,49 @@ public static class Program
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
                 continue;
-            switch (words[0])
+            try
             {
-                case "call":
-                    Call(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
-                    break;
-                case "key":
-                    Engine.PressKey(Enum.Parse<KeyCode>(words[1]));
-                    break;
-                case "move":
-                    GameObject.Find(words[1]).transform.position = new Vector3(float.Parse(words[2]), float.Parse(words[3]), float.Parse(words[4]));
-                    break;
-                case "wait":
-                    Wait(float.Parse(words[1]));
-                    break;
-                case "show":
-                    Show();
-                    break;
-                case "prefs":
-                    foreach (string pref in Engine.Prefs())
-                        Console.WriteLine(pref);
-                    break;
-                case "quit":
-                    Engine.Quit();
-                    break;
-                default:
-                    Console.WriteLine("Unknown command: " + words[0]);
-                    break;
+                Run(words);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Cannot run \"" + line + "\": " + e.Message);
             }
         }
         if (!Engine.QuitRequested)
             Engine.Quit();
+    }
+
+    static void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "call":
+                Call(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+                break;
+            case "key":
+                Engine.PressKey(Enum.Parse<KeyCode>(words[1]));
+                break;
+            case "move":
+                GameObject.Find(words[1]).transform.position = new Vector3(float.Parse(words[2]), float.Parse(words[3]), float.Parse(words[4]));
+                break;
+            case "wait":
+                Wait(float.Parse(words[1]));
+                break;
+            case "show":
+                Show();
+                break;
+            case "prefs":
+                foreach (string pref in Engine.Prefs())
+                    Console.WriteLine(pref);
+                break;
+            case "quit":
+                Engine.Quit();
+                break;
+            default:
+                Console.WriteLine("Unknown command: " + words[0]);
+                break;
+        }
     }
 
     /// <summary>Runs frames for that many seconds of real time.</summary>

@@ -20,7 +20,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
 
         /// <summary>Read before any is set, a renderer gets a material of its own.</summary>
@@ -50,7 +49,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }

@@ -341,7 +341,7 @@ namespace UnityEngine
         }
 
         /// <summary>Instantiate: copies the object, its children and components, maps references inside the copy, wakes it.</summary>
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -350,8 +350,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Component, Component> pair in pairs)
                 CopyFields(pair.Key, pair.Value, map);
             copy.name = source.name + "(Clone)";
-            if (parent != null)
-                copy.transform.SetParent(parent, false);
             if (position.HasValue)
             {
                 copy.transform.position = position.Value;

@@ -67,7 +67,6 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
         Impulse
     }
 
@@ -78,7 +77,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
+            velocity += force;
         }
     }
 
@@ -96,8 +95,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider.transform; } }
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
@@ -130,7 +127,7 @@ namespace UnityEngine
                 if (distance >= 0f && distance <= best)
                 {
                     best = distance;
-                    hitInfo = new RaycastHit { collider = collider, point = origin + dir * distance, distance = distance };
+                    hitInfo = new RaycastHit { collider = collider };
                 }
             }
             return hitInfo.collider != null;
