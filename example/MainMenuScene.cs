@@ -9,7 +9,7 @@ using static Build;
 /// </summary>
 public static class MainMenuScene
 {
-    public static readonly string[] GunNames = { "MP5", "AK47", "M4A1", "AWM", "Dragunov", "Barrett" };
+    static readonly string[] GunNames = { "MP5", "AK47", "M4A1", "AWM", "Dragunov", "Barrett" };
 
     public static void Create()
     {

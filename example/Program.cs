@@ -84,7 +84,7 @@ public static class Program
     }
 
     /// <summary>A button press: the public method on the newest active component of that type.</summary>
-    public static void Call(string component, string method, string argument)
+    static void Call(string component, string method, string argument)
     {
         MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().LastOrDefault(b => IsA(b.GetType(), component));
         MethodInfo handler = target?.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (argument == null ? 0 : 1));
@@ -110,7 +110,7 @@ public static class Program
     }
 
     /// <summary>The screen: the open menus, then every visible Text as "object: text".</summary>
-    public static void Show()
+    static void Show()
     {
         foreach (CanvasGroup menu in UnityEngine.Object.FindObjectsOfType<CanvasGroup>())
         {

@@ -224,7 +224,7 @@ public class GamePlayTests
         for (int i = 0; i < 60; i++)
         {
             Wait(0.1f);
-            farthest = Mathf.Max(farthest, walker.transform.position.z);
+            farthest = System.Math.Max(farthest, walker.transform.position.z);
         }
         Assert.InRange(farthest, 49.8f, 50f);
         Assert.Equal(new Vector3(40f, 0f, 40f), agent.destination);

@@ -99,8 +99,7 @@ namespace UnityEngine
                 if (behaviour.live && !behaviour.started && !behaviour.IsGone)
                 {
                     behaviour.started = true;
-                    if (Call(behaviour, "Start") is IEnumerator routine)
-                        behaviour.StartCoroutine(routine);
+                    Call(behaviour, "Start");
                 }
             }
             if (Time.deltaTime > 0f)
@@ -343,7 +342,7 @@ namespace UnityEngine
         /// <summary>Instantiate: copies the object, its children and components, maps references inside the copy, wakes it.</summary>
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             GameObject copy = CopyTree(source, map, pairs);
@@ -356,7 +355,7 @@ namespace UnityEngine
                 copy.transform.rotation = rotation.Value;
             }
             WakeTree(copy);
-            return map[original];
+            return copy;
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -381,7 +380,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static void CopyFields(object source, object target, Dictionary<Object, Object> map)
+        static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
         {
             for (Type type = source.GetType(); type != null && type != typeof(Component) && type != typeof(object); type = type.BaseType)
             {
@@ -406,19 +405,6 @@ namespace UnityEngine
                 Array copy = (Array)array.Clone();
                 for (int i = 0; i < copy.Length; i++)
                     copy.SetValue(Map(copy.GetValue(i), map), i);
-                return copy;
-            }
-            if (value is IList list && value.GetType().IsGenericType)
-            {
-                IList copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in list)
-                    copy.Add(Map(item, map));
-                return copy;
-            }
-            if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is string) && !(value is Delegate))
-            {
-                object copy = Activator.CreateInstance(value.GetType(), true);
-                CopyFields(value, copy, map);
                 return copy;
             }
             return value;
@@ -476,8 +462,6 @@ namespace UnityEngine
                 coroutine.resumeAt = Time.time + wait.seconds;
             else if (current is Coroutine inner)
                 coroutine.inner = inner;
-            else if (current is IEnumerator nested)
-                coroutine.inner = Start(coroutine.owner, nested);
             else
                 coroutine.afterFrame = Time.frameCount;
         }
@@ -522,7 +506,7 @@ namespace UnityEngine
                 if (invocation.rate < 0f || invocation.owner.IsGone)
                     invocations.Remove(invocation);
                 else
-                    invocation.at += Mathf.Max(invocation.rate, Time.deltaTime);
+                    invocation.at += invocation.rate;
                 if (!invocation.owner.IsGone)
                     Engine.Call(invocation.owner, invocation.method);
             }

@@ -46,11 +46,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Engine.Clone(original, null, null);
@@ -73,9 +68,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go)
-                go.transform.root.gameObject.persistent = true;
+            ((GameObject)target).transform.root.gameObject.persistent = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object

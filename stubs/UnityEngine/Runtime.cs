@@ -8,13 +8,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float scale = 1f;
-
-        public static float timeScale
-        {
-            get { return scale; }
-            set { scale = value; }
-        }
+        public static float timeScale { get; set; } = 1f;
 
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
@@ -26,7 +20,7 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            deltaTime = dt * scale;
+            deltaTime = dt * timeScale;
             time += deltaTime;
             timeSinceLevelLoad += deltaTime;
             realtimeSinceStartup += dt;
@@ -34,7 +28,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            scale = 1f;
+            timeScale = 1f;
             deltaTime = time = realtimeSinceStartup = timeSinceLevelLoad = 0f;
         }
     }
