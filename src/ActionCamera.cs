@@ -205,6 +205,9 @@ public class ActionCamera : MonoBehaviour
     {
         bulletTravel.isLastPartActive = false;
         CanvasObj.SetActive(true);
+        Time.timeScale = 1;
+        MainCamera.GetComponent<Camera>().enabled = true;
+        Camera.SetActive(false);
         CancelInvoke("LastPartFalseFunc");
     }
     public void ActionCamCalling()

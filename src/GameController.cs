@@ -212,12 +212,12 @@ public class GameController : MonoBehaviour
                 int delta = currentXp - nextTargetXp;
                 PlayerPrefs.SetInt("curr_xp", delta);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
-                // The recursive call with 0 reloads currentXp and repeats the check against the
-                // old xpNeeded before the XML is reread.
-                setHeaderUI("xp", 0);
                 setHeaderUI("lvl", 1);
                 TextAsset b = (TextAsset)Resources.Load("CustomData/PlayerLevels") as TextAsset;
                 readingXmlData(b.text);
+                // The recursive call with 0 reloads currentXp and repeats the check against the
+                // next level's xpNeeded, so a gain past several targets raises one level each.
+                setHeaderUI("xp", 0);
                 
                 nextTargetXp = xpNeeded;
                 xpText.text = currentXp.ToString() + "/" + nextTargetXp.ToString();

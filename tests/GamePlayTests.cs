@@ -438,7 +438,7 @@ public class GamePlayTests
 
     // G10
     [Fact]
-    public void BulletCameraFollowsTheShotToTheHeadThenBringsTheCanvasBack()
+    public void BulletCameraFollowsTheShotToTheHeadThenHandsBackToTheMainCamera()
     {
         Level();
         ActionCamera cam = Find<ActionCamera>();
@@ -460,6 +460,9 @@ public class GamePlayTests
         Assert.False(bullet.activeSelf);
         Wait(16f);
         Assert.True(cam.CanvasObj.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(cam.MainCamera.GetComponent<Camera>().enabled);
+        Assert.False(cam.Camera.activeSelf);
     }
 
     // G11

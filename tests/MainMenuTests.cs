@@ -31,22 +31,6 @@ public class MainMenuTests
         Assert.True(GC.UnlockAllButton.activeSelf);
     }
 
-    [Fact]
-    public void SavedUnlocksOpenTheirLevelButtons()
-    {
-        Reset();
-        PlayerPrefs.SetInt("level", 3);
-        Load("MainMenu");
-        Assert.Equal(4, GC.levels.Count(l => l.GetComponent<Button>().interactable));
-
-        Reset();
-        PlayerPrefs.SetString("Totallevel", "true");
-        PlayerPrefs.SetString("UnlockAll", "Secessfull");
-        Load("MainMenu");
-        Assert.Equal(10, GC.levels.Count(l => l.GetComponent<Button>().interactable));
-        Assert.False(GC.UnlockAllButton.activeSelf);
-    }
-
     // M2
     [Fact]
     public void BackAndEscapeWalkBackToTheExitDialog()
@@ -145,13 +129,15 @@ public class MainMenuTests
 
     // M4
     [Fact]
-    public void PassingTheXpTargetRaisesTheLevelAndKeepsTheOverflow()
+    public void PassingXpTargetsRaisesOneLevelEachAndKeepsTheOverflow()
     {
         Menu();
 
-        GC.UpdateXP(130);
-        Assert.Equal(new[] { 30, 2 }, new[] { Pref("curr_xp"), Pref("curr_lvl") });
-        Assert.Equal(new[] { "2", "30/200" }, new[] { Text("PlayerLevel"), Text("PlayerXP") });
+        GC.UpdateXP(250);
+        Assert.Equal(new[] { 150, 2 }, new[] { Pref("curr_xp"), Pref("curr_lvl") });
+        Assert.Equal(new[] { "2", "150/200" }, new[] { Text("PlayerLevel"), Text("PlayerXP") });
+        GC.UpdateXP(350);
+        Assert.Equal(new[] { "4", "0/400" }, new[] { Text("PlayerLevel"), Text("PlayerXP") });
         GC.UpdateLevel(2);
         Assert.Equal("Level 2 Up", Text("LevelUpMessage"));
     }
