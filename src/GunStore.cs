@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -66,14 +67,7 @@ public class GunStore : MonoBehaviour
         GC = FindObjectOfType<GameController>();
 
         // Every gun without a stored status starts "unpurchased".
-        foreach (Sprite item in RifleSprites)
-        {
-            if (!PlayerPrefs.HasKey(item.name + "_status"))
-            {
-                PlayerPrefs.SetString(item.name + "_status", "unpurchased");
-            }
-        }
-        foreach (Sprite item in SniperSprites)
+        foreach (Sprite item in RifleSprites.Concat(SniperSprites))
         {
             if (!PlayerPrefs.HasKey(item.name + "_status"))
             {
