@@ -99,8 +99,8 @@ public class GameConstants
         PlayerPrefs.SetInt("Daily_Enemy_kills", getDailyEnemy() + inc);
     }
     /// <summary>
-    /// Each counter is zeroed by adding its own negation, e.g. 7 + (7 * -1) = 0. The flag written
-    /// here is "DailyTaskAll", a different key from "Game_Daily_Mission".
+    /// Each counter is zeroed by adding its own negation, e.g. 7 + (7 * -1) = 0, and the daily
+    /// mission is marked not done.
     /// </summary>
     public static void resetDailyPrefs() // reset to 0 or default permanently
     {
@@ -108,7 +108,7 @@ public class GameConstants
         setDailyChiefs(getDailyChiefs() * -1 ) ;
         setDailyRangers(getDailyRangers() * -1 );
         setDailyEnemy(getDailyEnemy() * -1 );
-        PlayerPrefs.SetString("DailyTaskAll", "NotDone");
+        PlayerPrefs.SetString("Game_Daily_Mission", "NotDone");
     }
 
 

@@ -560,16 +560,13 @@ public class GameController : MonoBehaviour
             preAlphaObj.alpha = Mathf.MoveTowards(preAlphaObj.alpha, preTargetAlpha, Time.deltaTime * 10);
         }
     }
-    /// <summary>
-    /// Calls IntegrationManager.Instance without a null check, unlike OpenMenu.
-    /// </summary>
     public void OpenTask(string name)
     {
-        if (name.Equals("daily_tasks"))
+        if (name.Equals("daily_tasks") && IntegrationManager.Instance)
         {
             IntegrationManager.Instance.SetEvent("Daily Task Screen");
         }
-        else if (name.Equals("achievements"))
+        else if (name.Equals("achievements") && IntegrationManager.Instance)
         {
             IntegrationManager.Instance.SetEvent("Game Achevements Screen");
         }
@@ -592,11 +589,13 @@ public class GameController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only the visible menu, alpha exactly 1, starts fading out. A menu still mid-fade keeps its
-    /// partial alpha, and the Escape and Back checks stop seeing it as open.
+    /// A menu still fading out is hidden at once; the menu shown or still fading in starts fading
+    /// out.
     /// </summary>
     public void OpenMenu(string name)
     {
+        if (preAlphaObj)
+            preAlphaObj.alpha = preTargetAlpha;
         if (IntegrationManager.Instance)
         {
             if (name.Equals("MainMenu"))
@@ -636,7 +635,7 @@ public class GameController : MonoBehaviour
                 temp.blocksRaycasts = true;
 
             }
-            else if (element.GetComponent<CanvasGroup>().alpha == 1)
+            else if (element.GetComponent<CanvasGroup>().alpha > 0)
             {
                 CanvasGroup temp = element.GetComponent<CanvasGroup>();
                 preAlphaObj = temp;
@@ -736,14 +735,14 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// Only starts the animation; total_cash changes when Update finishes counting. A second call
-    /// mid-count restarts from the saved total and drops the pending amount.
+    /// mid-count restarts from the saved total and adds to the pending amount.
     /// </summary>
     public void UpdateCash(int inc) {
         isCounter = true;
         cashCurrent = PlayerPrefs.GetInt("total_cash");
-        cashTarget = PlayerPrefs.GetInt("total_cash") + inc;
+        cashTarget = PlayerPrefs.GetInt("total_cash") + cashValue + inc;
         isCashUpdated = true;
-        cashValue = inc;
+        cashValue += inc;
         CashEffect.Play();
     }
     /// <summary>
@@ -752,8 +751,8 @@ public class GameController : MonoBehaviour
     public void UpdateGold(int inc) {
         isCounter = true;
         goldCurrent = PlayerPrefs.GetInt("total_gold");
-        goldTarget = PlayerPrefs.GetInt("total_gold") + inc;
-        goldValue =inc;
+        goldTarget = PlayerPrefs.GetInt("total_gold") + goldValue + inc;
+        goldValue += inc;
         isGoldUpdated = true;
         GoldEffect.Play();
     }

@@ -249,8 +249,8 @@ public class GameDataReader : MonoBehaviour
         public string GunType;
 
         /// <summary>
-        /// Unknown tags are skipped. float.Parse and int.Parse use the current culture, so a value
-        /// like "90.5" depends on the device's decimal separator.
+        /// Unknown tags are skipped. The level time is read with a dot decimal separator, whatever the
+        /// device's culture.
         /// </summary>
         public Levels(XmlNode levelDataNode)
         {
@@ -306,7 +306,7 @@ public class GameDataReader : MonoBehaviour
 
                 else if (Node.Name.Equals("time"))
                 {
-                    this.LevelTime = float.Parse(Node.InnerText);
+                    this.LevelTime = float.Parse(Node.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 else if (Node.Name.Equals("target"))

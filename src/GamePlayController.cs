@@ -232,7 +232,7 @@ public class GamePlayController : MonoBehaviour {
 			
 			time-=Time.deltaTime;
 
-            // Example: time 125.4 gives minutes 2, hours 0 and seconds 5. The minutes field is not
+            // Example: time 125.4 gives minutes 2, hours 0 and seconds 5. The minutes field is
             // wrapped at 60.
             int minutes = (Mathf.FloorToInt(time / 60));
 
@@ -240,7 +240,7 @@ public class GamePlayController : MonoBehaviour {
 
             int seconds = (Mathf.FloorToInt(time - minutes * 60));
 
-            GameTimerTxt.text = string.Format("{00:00}:{01:0}:{02:00}", hours, minutes, seconds);
+            GameTimerTxt.text = string.Format("{00:00}:{01:0}:{02:00}", hours, minutes % 60, seconds);
             
 
 			// The game ends when fewer than 1 second remains, so the display never shows 00:00
@@ -323,7 +323,8 @@ public class GamePlayController : MonoBehaviour {
 
         Musics.Stop();
         Musics.volume=1f;
-        Musics.PlayOneShot(LevelStatusAudios[1]);
+        if (PlayerPrefs.GetString("Sounds").Equals("True"))
+            Musics.PlayOneShot(LevelStatusAudios[1]);
         
         LevelStatusText.gameObject.SetActive(false);
         LevelStatusMsg.gameObject.SetActive(false);

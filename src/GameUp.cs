@@ -372,15 +372,15 @@ public class GameUp : MonoBehaviour
                 XPReward.text = "LvL " + GameC.currentLvl.ToString();
                 XPNeededTxt.text = xpBoost.ToString() + "/" + GameC.nextTargetXp.ToString();
 
-                // Reaching the level threshold stops the fill and plays the level-up particles. In
-                // that case the collect button is shown only if the reward target was also met in
-                // the same step.
+                // Reaching the level threshold stops the fill, plays the level-up particles and
+                // shows the collect button, even when the reward is larger than the threshold.
                 if (xpBoost >= GameC.nextTargetXp)
                 {
                     xpBar.fillAmount = 1;
                     isBoost = false;
                     LvLParticles.Play();
                     XPReward.text = "LvL " + GameC.currentLvl.ToString();
+                    CollectButtton.SetActive(true);
                 }
 
                 // Clamps the count to the reward and reveals the collect button once the whole
@@ -444,8 +444,9 @@ public class GameUp : MonoBehaviour
     {
         if (IntegrationManager.Instance)
         {
-            // The handler is attached just before the video and removes itself in the callback, so
-            // a second button press before the callback would attach it twice and double twice.
+            // The handler is attached just before the video and removes itself in the callback; it
+            // is detached first, so a second press before the callback does not attach it twice.
+            IntegrationManager.Instance.OnRewardedVideoCallBack -= Instance_OnRewardedVideoCallBack;
             IntegrationManager.Instance.OnRewardedVideoCallBack += Instance_OnRewardedVideoCallBack;
             IntegrationManager.Instance.ShowRewardedVideo(RewardType.DoubleReward, 100);
             

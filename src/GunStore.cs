@@ -91,16 +91,15 @@ public class GunStore : MonoBehaviour
     }
 
     /// <summary>
-    /// Any type other than "Rifle" is ignored. Opening rifles always resets the shown and stored
-    /// rifle selection to MP5.
+    /// Any type other than "Rifle" is ignored. Opening rifles shows the MP5 and keeps the equipped
+    /// rifle.
     /// </summary>
     public void openGunType(string gunType)
     {
         if (gunType.Equals("Rifle"))
         {
             PlayerPrefs.SetString("CurrentGunType", "Rifle");
-            PlayerPrefs.SetString("Rifle_CurrentGunName", "MP5");
-            openGunName(PlayerPrefs.GetString("Rifle_CurrentGunName"));
+            openGunName("MP5");
         }
     }
 

@@ -17,7 +17,7 @@ public class Singleton<T> : MonoBehaviour where T : class
     {
         get
         {
-            if (_instance == null)
+            if ((_instance as Object) == null)
             {
                 _instance = SingletonManager.gameObject.AddComponent(typeof(T)) as T;
             }

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -21,5 +23,19 @@ public class DataTests
         Assert.Equal("MP5", first.Gun);
         Assert.Equal(new[] { "Rifle", "Sniper" }, reader.AllGuns.Select(g => g.Name));
         Assert.Contains(reader.AllGuns[0].listOfGuns, g => g.Name == "MP5" && g.PriceType == "cash");
+
+        // A level time with a dot decimal reads the same on a device with a comma separator.
+        CultureInfo device = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            XmlDocument level = new XmlDocument();
+            level.LoadXml("<Level><number>1</number><time>90.5</time></Level>");
+            Assert.Equal(90.5f, new GameDataReader.Levels(level.DocumentElement).LevelTime);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = device;
+        }
     }
 }

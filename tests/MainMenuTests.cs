@@ -96,14 +96,17 @@ public class MainMenuTests
         Wait(0.1f);
         Assert.Equal("1030", Text("Cash"));
         Assert.Equal(1000, Pref("total_cash"));
+        buttons.actionOfButton("cash");
         Wait(0.5f);
-        Assert.Equal(1050, Pref("total_cash"));
-        Assert.Equal("1050", Text("Cash"));
+        Assert.Equal(1100, Pref("total_cash"));
+        Assert.Equal("1100", Text("Cash"));
 
         buttons.actionOfButton("gold");
-        Wait(0.5f);
-        Assert.Equal(200, Pref("total_gold"));
-        Assert.Equal("200", Text("Gold"));
+        Wait(0.1f);
+        buttons.actionOfButton("gold");
+        Wait(1f);
+        Assert.Equal(300, Pref("total_gold"));
+        Assert.Equal("300", Text("Gold"));
 
         GC.UpdateScore(40);
         Assert.Equal(40, Pref("player_score"));
@@ -388,9 +391,10 @@ public class MainMenuTests
         store.buyGun();
         Assert.Equal("Already Equiped", Find<PopUp>().titleText.text);
 
-        store.openGunName("MP5");
+        store.openGunType("Rifle");
         Assert.Equal("MP5", Text("GunName"));
         Assert.Same(store.cashIcon, store.priceIcon.sprite);
+        Assert.Equal("AK47", PlayerPrefs.GetString("Rifle_CurrentGunName"));
     }
 
     [Fact]
@@ -418,14 +422,14 @@ public class MainMenuTests
     }
 
     // M11
-    static void MissionResults(string status)
+    static void MissionResults(string status, int xp = 60)
     {
         PlayerPrefs.SetString("GameStatus", status);
         PlayerPrefs.SetInt("PlayerGameScore", 150);
         PlayerPrefs.SetInt("LevelBonus", 40);
         PlayerPrefs.SetInt("CashReward", 125);
         PlayerPrefs.SetInt("GoldReward", 15);
-        PlayerPrefs.SetInt("XpReward", 60);
+        PlayerPrefs.SetInt("XpReward", xp);
         Load("MainMenu");
     }
 
@@ -448,6 +452,12 @@ public class MainMenuTests
         Assert.Equal(new[] { 1125, 115, 150 }, new[] { "total_cash", "total_gold", "player_score" }.Select(Pref));
         Assert.False(PlayerPrefs.HasKey("GameStatus"));
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<GameUp>());
+
+        // A reward past the next level's whole target still ends with the collect button.
+        MissionResults("GameUp", 210);
+        Wait(7.5f);
+        Assert.Equal(new[] { "200/200", "LvL 2" }, new[] { "ResultXP", "ResultLevel" }.Select(Text));
+        Assert.True(Obj("CollectButton").activeSelf);
     }
 
     [Fact]

@@ -18,9 +18,10 @@ public class PartsTests
         GameConstants.setDailyChiefs(2);
         GameConstants.setDailyEnemy(3);
         Assert.Equal(new[] { 7, 3 }, new[] { GameConstants.getDailyChiefs(), GameConstants.getDailyEnemy() });
+        GameConstants.setDailyMission("Done");
         GameConstants.resetDailyPrefs();
         Assert.Equal(new[] { 0, 0 }, new[] { GameConstants.getDailyChiefs(), GameConstants.getDailyEnemy() });
-        Assert.Equal("NotDone", PlayerPrefs.GetString("DailyTaskAll"));
+        Assert.Equal("NotDone", GameConstants.getDailyMission());
         GameConstants.setGameChiefs();
         GameConstants.setGameContracts();
         Assert.Equal(new[] { 1, 1 }, new[] { GameConstants.getGameChiefs(), GameConstants.getGameContracts() });
@@ -36,6 +37,12 @@ public class PartsTests
         Assert.Equal("-SingletonManager", made.name);
         Load("GamePlay");
         Assert.True(made);
+
+        GameControllerSingleton placed = new GameObject("Placed").AddComponent<GameControllerSingleton>();
+        Assert.Same(placed, GameControllerSingleton.Instance);
+        UnityEngine.Object.Destroy(placed.gameObject);
+        Wait(0.1f);
+        Assert.True(GameControllerSingleton.Instance);
 
         bool done = false;
         made.ExecuteAfterCoroutine(Pause(1f), () => done = true);
