@@ -96,7 +96,8 @@ public class CharacterAnimationsController : MonoBehaviour
     Transform myTransform;
     private void OnEnable()
 	{
-        audioSouce = this.gameObject.AddComponent<AudioSource>();
+        if (!audioSouce)
+            audioSouce = this.gameObject.AddComponent<AudioSource>();
         myTransform = transform;
 
         if (PlayerObj == null)
@@ -310,6 +311,7 @@ public class CharacterAnimationsController : MonoBehaviour
     private IEnumerator StartMove()
     {
         yield return new WaitForSeconds(1f);
+        WaitForPathToSet = false;
         StartCoroutine(move());
 
         while (!WaitForPathToSet)
@@ -373,7 +375,8 @@ public class CharacterAnimationsController : MonoBehaviour
 
     public void RunFrom()
     {
-        startTransform = transform;
+        Vector3 startPosition = transform.position;
+        Quaternion startRotation = transform.rotation;
         // Faces directly away from Target, so the point multiplyBy units ahead lies on the far
         // side from it.
         transform.rotation = Quaternion.LookRotation(transform.position - Target.transform.position);
@@ -382,8 +385,8 @@ public class CharacterAnimationsController : MonoBehaviour
         UnityEngine.AI.NavMesh.SamplePosition(pos, out hit, 20, 1<<UnityEngine.AI.NavMesh.GetNavMeshLayerFromName("Default"));
         // A Runner only picks a new flee point after 5 s have passed.
         nextTurnTime = Time.time + 5f;
-        transform.position = startTransform.position;
-        transform.rotation = startTransform.rotation;
+        transform.position = startPosition;
+        transform.rotation = startRotation;
         navMeshAgent.SetDestination(hit.position);
     }
 
@@ -448,24 +451,23 @@ public class CharacterAnimationsController : MonoBehaviour
 		{
             audioSouce.PlayOneShot(DontShotSound);
 		}
-		// Only non-hostages are flagged as attacked. A hit hostage instead leaves its pose and
-		// switches to Run directly.
-		if(type!=typeOfChar.TiedUp)
+		// A Runner hit for the first time starts fleeing. Other non-hostages are flagged as
+		// attacked. A hit hostage instead leaves its pose and switches to Run directly.
+        if(RunnnerRun==false&&type==typeOfChar.Runner)
+        {
+            nextTurnTime = nextTurnTime + Time.time;
+            RunnnerRun = true;
+        }
+		else if(type!=typeOfChar.TiedUp)
             isAttacked=true;
         else
         {
-            char_Animator.SetBool(TalkingAnim[(int)talkingType], false);
+            char_Animator.SetBool(tiedUp, false);
             type = typeOfChar.Run;
             if (HittingStrings != null && HittingStrings.Count() > 0)
             {                
                 hitIndex = Random.Range(0, HittingStrings.Count());
                 char_Animator.SetTrigger(HittingStrings[hitIndex]);
-            }
-
-            if(RunnnerRun==false&&type==typeOfChar.Runner)
-            {
-                nextTurnTime = nextTurnTime + Time.time;
-                RunnnerRun = true;
             }
         }
             
@@ -572,7 +574,7 @@ public class CharacterAnimationsController : MonoBehaviour
         {
             if (char_Animator.GetFloat("MeleeType") != currentSpeed)
             {
-                char_Animator.SetFloat("MeleeType", 0f);
+                char_Animator.SetFloat("MeleeType", currentSpeed);
             }
             if (char_Animator.GetBool("Melee"))
             {

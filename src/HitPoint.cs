@@ -17,9 +17,9 @@ public class HitPoint : MonoBehaviour
 
     void OnTriggerEnter(Collider Coll)
     {
-        // When alerting is not allowed through doDetect, any trigger contact still turns on
-        // alerting of others.
-        if (!canAllowAlert)
+        // When alerting is allowed through doDetect, any trigger contact turns on alerting of
+        // others.
+        if (canAllowAlert)
         {
             canAlertOthers = true;
         }

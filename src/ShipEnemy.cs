@@ -102,7 +102,7 @@ public class ShipEnemy : MonoBehaviour
             Invoke("AlertNow", alertDelayedTime);
         
         // Waypoint positions are copied once, so moving the scene Transforms later does not change
-        // the route. An empty Waypoints array makes Start throw.
+        // the route. An enemy with no waypoints keeps its place.
         CurrentWaypoints= new Vector3[Waypoints.Length];
 
         for (int i = 0; i < Waypoints.Length; i++)
@@ -151,14 +151,15 @@ public class ShipEnemy : MonoBehaviour
 
         // Start runs after Awake, so CurrentWaypoints is already filled. currentIndex must be a
         // valid index.
-        Agent.destination = CurrentWaypoints[currentIndex];
+        if (CurrentWaypoints.Length > 0)
+            Agent.destination = CurrentWaypoints[currentIndex];
         AudioManager = GetComponent<AudioSource>();
     }
 
     /// <summary>
-    /// Picks the next waypoint. In random mode it re-rolls until the pick differs from
-    /// currentIndex, waiting one frame per retry. Otherwise it steps in order and wraps, e.g. with
-    /// 3 points, index 2 goes to 0.
+    /// Picks the next waypoint. In random mode, with more than one point, it re-rolls until the
+    /// pick differs from currentIndex, waiting one frame per retry. Otherwise it steps in order
+    /// and wraps, e.g. with 3 points, index 2 goes to 0.
     /// </summary>
     IEnumerator getNextPoint()
     {
@@ -167,13 +168,14 @@ public class ShipEnemy : MonoBehaviour
         {
             int temp = Random.Range(0, CurrentWaypoints.Length);
 
-            while (temp == currentIndex)
+            while (temp == currentIndex && CurrentWaypoints.Length > 1)
             {
                 temp = Random.Range(0, CurrentWaypoints.Length);
                 yield return null;
             }
 
             nextPoint = temp;
+            currentIndex = temp;
 
         }
         else
@@ -588,7 +590,7 @@ public class ShipEnemy : MonoBehaviour
                     if (Physics.Raycast(pointRayCast.transform.position, PlayerTaregt.position - pointRayCast.transform.position, out Hit, 200))
                     {
 
-                        Debug.DrawRay(pointRayCast.transform.position, PlayerTaregt.position - pointRayCast.transform.position* 10, Color.blue, 3.0f);
+                        Debug.DrawRay(pointRayCast.transform.position, (PlayerTaregt.position - pointRayCast.transform.position) * 10, Color.blue, 3.0f);
 
                         // The ray reaches 200 units toward the player. Anything else hit first
                         // stops firing and turns the enemy into a FOLLOWER so it closes in. If
@@ -611,6 +613,7 @@ public class ShipEnemy : MonoBehaviour
                         {
                             //if player is not in view, stop shooting
                             canFire = false;
+                            Muzzle.SetActive(false);
 
                             if (AlertMotions != AlertBehaviour.FOLLOWER)
                                 AlertMotions = AlertBehaviour.FOLLOWER;
@@ -759,7 +762,7 @@ public class ShipEnemy : MonoBehaviour
                         {
                             doFire();
                             print("Do Fire 3");
-                            currentFireTime = Time.time;
+                            currentFireTime = 0.0f;
                             Vector3 relativePos = PlayerTaregt.position - transform.position;
                             relativePos.y = 0;
                             Quaternion rot = Quaternion.LookRotation(relativePos);
@@ -813,6 +816,8 @@ public class ShipEnemy : MonoBehaviour
     {
         if (deadReplacement)
         {
+            if (PlayerTaregt == null)
+                PlayerTaregt = GameObject.FindGameObjectWithTag("Player").transform;
             Vector3 directionVal = transform.position - PlayerTaregt.position;
             GameObject shipBlood = (GameObject)Instantiate(deadReplacement, transform.position, transform.rotation);
             Transform[] bloodParts = shipBlood.GetComponentsInChildren<Transform>();

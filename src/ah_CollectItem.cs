@@ -36,7 +36,7 @@ public class ah_CollectItem : MonoBehaviour
             targetLocator = FindObjectOfType<TargetLocator>();
         }
       
-        // refGenericShooter is only looked up after 3 seconds. Ammo pickups rely on it.
+        // refGenericShooter is looked up after 3 seconds, or by an earlier ammo pickup.
         Invoke("IntialRefernce", 3);
         
     }
@@ -116,8 +116,9 @@ public class ah_CollectItem : MonoBehaviour
                 else
                 {
                     ref_CACtrl.PlayerObj = transform.gameObject;
-                    // With the agent now following this object and stoppingDistance at 0, she
-                    // walks right onto the drop point.
+                    // With the agent sent to this object, which is removed below, and
+                    // stoppingDistance at 0, she walks right onto the drop point.
+                    ref_CACtrl.navMeshAgent.SetDestination(transform.position);
                     ref_CACtrl.navMeshAgent.stoppingDistance = 0;
                     DisableCollider();
                     ItemCollected("NON");
@@ -141,6 +142,10 @@ public class ah_CollectItem : MonoBehaviour
             }else if(CurrentItem == ItemType.Ammo)
             {
                 // Ammo and health do not count toward taskCompleted.
+                if (refGenericShooter == null)
+                {
+                    refGenericShooter = FindObjectOfType<genericShooter>();
+                }
                 refGenericShooter.pickAmmo(15);
                 DisableCollider();
                 ItemCollected("NON");

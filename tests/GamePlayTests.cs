@@ -189,6 +189,7 @@ public class GamePlayTests
     {
         Level();
         ShipEnemy enemy = Enemy("Enemy2");
+        enemy.deadReplacement = new GameObject("Remains");
         GameObject gun = enemy.GunObject;
         Assert.Contains(enemy.transform, Greyman.OffScreenIndicator.instance.targets);
 
@@ -198,6 +199,7 @@ public class GamePlayTests
         Zone("Enemy2", "Body").ApplyDamage(false);
 
         Assert.True(enemy.Dead);
+        Assert.NotNull(Obj("Remains(Clone)"));
         Assert.Equal(new[] { 50, 10 }, new[] { PlayerPrefs.GetInt("PlayerGameScore"), PlayerPrefs.GetInt("LevelBonus") });
         Assert.True(Enemy("Enemy1").Alerted && Enemy("Enemy3").Alerted);
         Assert.Null(gun.transform.parent);
@@ -238,6 +240,9 @@ public class GamePlayTests
         Assert.True(Enemy("Enemy2").Alerted);
         Assert.False(Enemy("Enemy2").Detector.activeSelf);
         Assert.False(Enemy("Enemy1").Alerted);
+        // Only a detector spreads alerts, not the hit zones.
+        Move("Enemy3", 35f, 0f, 42f);
+        Assert.False(Enemy("Enemy3").Alerted);
 
         Zone("Enemy1", "Body").ApplyDamage(10f, false);
         Move("Enemy3", 15f, 0f, 40f);
@@ -255,6 +260,7 @@ public class GamePlayTests
         Assert.InRange(Vector3.Distance(enemy.transform.position, Obj("Player").transform.position), 4f, 5f);
         Assert.True(playercontroller.Instance.hitpoints < 150f);
         Assert.True(enemy.clip < 30);
+        Assert.Equal(Obj("Player").transform.position, enemy.GetComponent<UnityEngine.AI.NavMeshAgent>().destination);
 
         Obj("Building").GetComponent<BoxCollider>().size = Vector3.one;
         Move("Building", 0f, 0.7f, 2f);
@@ -284,6 +290,14 @@ public class GamePlayTests
         Assert.Equal(ShipEnemy.AlertBehaviour.CHANGE_POSITIONS, other.AlertMotions);
         Move("Player", -40f, 0f, 35f);
         Assert.False(other.Alerted);
+
+        // A sentry placed with no waypoints still starts.
+        ShipEnemy sentry = Enemy("Enemy1");
+        sentry.Waypoints = new Transform[0];
+        sentry.AudioManager = null;
+        ShipEnemy post = Object.Instantiate(sentry.gameObject).GetComponent<ShipEnemy>();
+        Wait(0.1f);
+        Assert.Same(post.GetComponent<AudioSource>(), post.AudioManager);
     }
 
     // G6
@@ -334,6 +348,23 @@ public class GamePlayTests
         Assert.NotEqual(walkerStart, Obj("Walker").transform.position);
         Assert.NotEqual(runnerStart, Obj("Runner").transform.position);
 
+        // Each patrol leg of a walker starts only after its stay and pause, about 7 s.
+        UnityEngine.AI.NavMeshAgent walker = Obj("Walker").GetComponent<UnityEngine.AI.NavMeshAgent>();
+        Vector3 target = walker.destination;
+        float since = 0f, shortest = float.MaxValue;
+        for (int i = 0; i < 400; i++)
+        {
+            Wait(0.1f);
+            since += 0.1f;
+            if (walker.destination != target)
+            {
+                shortest = System.Math.Min(shortest, since);
+                target = walker.destination;
+                since = 0f;
+            }
+        }
+        Assert.InRange(shortest, 7f, 40f);
+
         talker.TakeDamage(10f, Vector3.forward, Vector3.zero, null, true, false);
         Wait(0.1f);
         Assert.Equal(CharacterAnimationsController.typeOfChar.Run, talker.type);
@@ -363,6 +394,7 @@ public class GamePlayTests
             hostage.TakeDamage(0f, Vector3.forward, Vector3.zero, null, true, false);
         }
         Assert.Equal(CharacterAnimationsController.typeOfChar.Run, hostage.type);
+        Assert.False(hostage.char_Animator.GetBool("hostage"));
         Assert.True(hostage.HittingStrings.Count(hostage.char_Animator.GetBool) > 1);
 
         hostage.TakeDamage(40f);
@@ -370,6 +402,16 @@ public class GamePlayTests
         Assert.True(hostage);
         Assert.False(hostage.GetComponent<CapsuleCollider>().enabled);
         Assert.False(hostage.char_Animator.enabled);
+
+        // A Runner flees from its target a few seconds after the first hit.
+        CharacterAnimationsController runner = Obj("Talker").GetComponent<CharacterAnimationsController>();
+        runner.type = CharacterAnimationsController.typeOfChar.Runner;
+        runner.Target = Obj("Player").transform;
+        runner.multiplyBy = 10f;
+        runner.TakeDamage(10f, Vector3.forward, Vector3.zero, null, true, false);
+        Wait(3.5f);
+        Assert.Equal(CharacterAnimationsController.typeOfChar.Runner, runner.type);
+        Assert.Equal(new Vector3(-110f, 0f, 0f), runner.navMeshAgent.destination);
     }
 
     // G8
@@ -398,6 +440,7 @@ public class GamePlayTests
         Move("Player", -30f, 0f, -30f);
         Assert.Same(dropPoint, hostage.PlayerObj);
         Assert.Equal(0f, hostage.navMeshAgent.stoppingDistance);
+        Assert.Equal(dropPoint.transform.position, hostage.navMeshAgent.destination);
         Move("Player", 2f, 0f, -10f);
         Assert.True(hostage.char_Animator.GetBool("Clapping"));
         Assert.Equal(4, ah_CollectItem.taskCompleted);
