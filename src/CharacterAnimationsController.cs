@@ -171,7 +171,7 @@ public class CharacterAnimationsController : MonoBehaviour
 
 	void ExecuteBehviour()
 	{
-		// isAttacked is never cleared in this class, so once hit, any type is forced into Run
+		// isAttacked is never cleared in this class, so once flagged, any type is forced into Run
 		// behaviour on every frame from then on.
 		if(isAttacked)
 		{
