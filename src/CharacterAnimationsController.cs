@@ -67,7 +67,6 @@ public class CharacterAnimationsController : MonoBehaviour
     UnityEngine.AI.NavMeshHit navHit;
     Vector3 wanderTarget;
     float nextTurnTime = 3f;
-    Transform startTransform;
 
     [Header("Run From Target With Offset")]
     public float multiplyBy;
