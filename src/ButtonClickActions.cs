@@ -274,12 +274,12 @@ public class ButtonClickActions : MonoBehaviour
         {
 			click();
 			// Every press creates a new popup instance.
-			UnityEngine.GameObject popupObject = UnityEngine.Object.Instantiate<GameObject>(this.GC.popup);
+			GameObject popupObject = Instantiate(GC.popup);
 			popupObject.name = "WatchVideo";
 			popupObject.GetComponent<PopUp>().setPopUp("Watch Video!", "Watch Video and get reward of 100 Cash", "Watch Now", "RewardedVideo");
 			// Passing false keeps the popup's local layout under the controller instead of its
 			// world position.
-			popupObject.gameObject.transform.SetParent(this.GC.gameObject.transform, false);
+			popupObject.transform.SetParent(GC.gameObject.transform, false);
 		}
 		else if (btn_type == "rateus")
         {

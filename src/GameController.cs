@@ -213,7 +213,7 @@ public class GameController : MonoBehaviour
                 PlayerPrefs.SetInt("curr_xp", delta);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
                 setHeaderUI("lvl", 1);
-                TextAsset b = (TextAsset)Resources.Load("CustomData/PlayerLevels") as TextAsset;
+                TextAsset b = Resources.Load("CustomData/PlayerLevels") as TextAsset;
                 readingXmlData(b.text);
                 // The recursive call with 0 reloads currentXp and repeats the check against the
                 // next level's xpNeeded, so a gain past several targets raises one level each.
@@ -268,7 +268,7 @@ public class GameController : MonoBehaviour
 
         setDefaultGamePrefs();
 
-        TextAsset a = (TextAsset)Resources.Load("CustomData/PlayerLevels") as TextAsset;
+        TextAsset a = Resources.Load("CustomData/PlayerLevels") as TextAsset;
         readingXmlData(a.text);
 
         // An empty name matches no task panel, so every task panel is hidden.

@@ -132,7 +132,7 @@ public class GameDataReader : MonoBehaviour
 
                 if (Node.Name.Equals("name"))
                 {
-                    this.Name = Node.InnerText.ToString();
+                    this.Name = Node.InnerText;
                 }
                 else if (Node.Name.Equals("price_value"))
                 {
@@ -140,7 +140,7 @@ public class GameDataReader : MonoBehaviour
                 }
                 else if (Node.Name.Equals("price_type"))
                 {
-                    this.PriceType = Node.InnerText.ToString();
+                    this.PriceType = Node.InnerText;
                 }
                 else if (Node.Name.Equals("clip"))
                 {
@@ -265,7 +265,7 @@ public class GameDataReader : MonoBehaviour
 
                 else if (Node.Name.Equals("objective"))
                 {
-                    this.Objective = Node.InnerText.ToString();
+                    this.Objective = Node.InnerText;
                 }
 
                 else if (Node.Name.Equals("reward_gold"))
@@ -278,7 +278,7 @@ public class GameDataReader : MonoBehaviour
                 }
                 else if (Node.Name.Equals("gun"))
                 {
-                    this.Gun = Node.InnerText.ToString();
+                    this.Gun = Node.InnerText;
 
                 }
                 else if (Node.Name.Equals("xp"))
@@ -311,12 +311,12 @@ public class GameDataReader : MonoBehaviour
 
                 else if (Node.Name.Equals("target"))
                 {
-                    this.MainTarget = Node.InnerText.ToString();
+                    this.MainTarget = Node.InnerText;
                 }
 
                 else if (Node.Name.Equals("gun_type"))
                 {
-                    this.GunType = Node.InnerText.ToString();
+                    this.GunType = Node.InnerText;
                 }
 
             }

@@ -601,7 +601,7 @@ public class GamePlayController : MonoBehaviour {
         if (gameStatus.Equals("paused"))
         {
 
-            var popup = Instantiate(LoadingObj) as GameObject;
+            GameObject popup = Instantiate(LoadingObj);
             popup.name = "Loading...";
 
             // action is set by pauseButtonsAction before this call. A null action would throw
@@ -624,7 +624,7 @@ public class GamePlayController : MonoBehaviour {
             }
 
 
-            popup.gameObject.transform.SetParent(CanvasObj.transform, false);
+            popup.transform.SetParent(CanvasObj.transform, false);
 
 
         }
@@ -679,7 +679,7 @@ public class GamePlayController : MonoBehaviour {
 
             // Time.timeScale 0 freezes WaitForSeconds and tweens that are not unscaled. The pause
             // menu must restore it.
-            GameObject GO = Instantiate(pauseMenu) as GameObject;
+            GameObject GO = Instantiate(pauseMenu);
 
             Time.timeScale = 0;
             GO.transform.SetParent(CanvasObj.transform, false);

@@ -229,7 +229,7 @@ public class GunStore : MonoBehaviour
                     // so a failed purchase leaves the gun unpurchased.
                     if (GC.buyFromCash(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         popup.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -240,10 +240,10 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.name = "NotEnoughCash";
                         popup.GetComponent<PopUp>().setPopUp("Insufficient Cash", "Get contracts and earn more cash", "OK", "ok");
-                        popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
+                        popup.transform.SetParent(GC.gameObject.transform, false);
                         buyBtn.GetComponent<Image>().sprite = buySprite;
                     }
                 }
@@ -251,7 +251,7 @@ public class GunStore : MonoBehaviour
                 {
                     if (GC.buyFromGold(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         popup.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -260,10 +260,10 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.name = "NotEnoughGold";
                         popup.GetComponent<PopUp>().setPopUp("Insufficient Gold", "Get contracts and earn more cash", "OK", "ok");
-                        popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
+                        popup.transform.SetParent(GC.gameObject.transform, false);
                         buyBtn.GetComponent<Image>().sprite = buySprite;
                     }
                 }
@@ -272,10 +272,10 @@ public class GunStore : MonoBehaviour
             {
                 if (PlayerPrefs.GetString("Sniper_CurrentGunName") == CurrentGunName.text)
                 {
-                    GameObject popup = Instantiate(GC.popup) as GameObject;
+                    GameObject popup = Instantiate(GC.popup);
                     popup.name = "equiped";
                     popup.GetComponent<PopUp>().setPopUp("Already Equiped", CurrentGunName.text + " is already equiped", "OK", "ok");
-                    popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
+                    popup.transform.SetParent(GC.gameObject.transform, false);
                     buyBtn.GetComponent<Image>().sprite = equippedSprite;
                 }
                 else
@@ -297,7 +297,7 @@ public class GunStore : MonoBehaviour
                 {
                     if (GC.buyFromCash(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         popup.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -306,10 +306,10 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.name = "NotEnoughCash";
                         popup.GetComponent<PopUp>().setPopUp("Insufficient Cash", "Get contracts and earn more cash", "OK", "ok");
-                        popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
+                        popup.transform.SetParent(GC.gameObject.transform, false);
                         buyBtn.GetComponent<Image>().sprite = buySprite;
                     }
                 }
@@ -317,7 +317,7 @@ public class GunStore : MonoBehaviour
                 {
                     if (GC.buyFromGold(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         popup.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -326,10 +326,10 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject popup = Instantiate(GC.popup) as GameObject;
+                        GameObject popup = Instantiate(GC.popup);
                         popup.name = "NotEnoughGold";
                         popup.GetComponent<PopUp>().setPopUp("Insufficient Gold", "Get contracts and earn more cash", "OK", "ok");
-                        popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
+                        popup.transform.SetParent(GC.gameObject.transform, false);
                         buyBtn.GetComponent<Image>().sprite = buySprite;
                     }
                 }
@@ -338,10 +338,10 @@ public class GunStore : MonoBehaviour
             {
                 if (PlayerPrefs.GetString("Rifle_CurrentGunName") == CurrentGunName.text)
                 {
-                    GameObject popup = Instantiate(GC.popup) as GameObject;
+                    GameObject popup = Instantiate(GC.popup);
                     popup.name = "NotEnoughGold";
                     popup.GetComponent<PopUp>().setPopUp("Already Equiped", CurrentGunName.text + " is already equiped", "OK", "ok");
-                    popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
+                    popup.transform.SetParent(GC.gameObject.transform, false);
                     buyBtn.GetComponent<Image>().sprite = equippedSprite;
                 }
                 else

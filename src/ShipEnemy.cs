@@ -819,7 +819,7 @@ public class ShipEnemy : MonoBehaviour
             if (PlayerTaregt == null)
                 PlayerTaregt = GameObject.FindGameObjectWithTag("Player").transform;
             Vector3 directionVal = transform.position - PlayerTaregt.position;
-            GameObject shipBlood = (GameObject)Instantiate(deadReplacement, transform.position, transform.rotation);
+            GameObject shipBlood = Instantiate(deadReplacement, transform.position, transform.rotation);
             Transform[] bloodParts = shipBlood.GetComponentsInChildren<Transform>();
             foreach (Transform bloodPart in bloodParts)
             {

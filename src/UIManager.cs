@@ -262,9 +262,9 @@ public class UIManager : MonoBehaviour {
         if (LEVEL_STATUS.text.Equals("Locked"))
         {
 
-            GameObject popup = Instantiate(GameController.Instance.popup) as GameObject;
+            GameObject popup = Instantiate(GameController.Instance.popup);
             popup.GetComponent<PopUp>().setPopUp("Locked", "Can't go way!", "OK", "ok");
-            popup.gameObject.transform.SetParent(GameController.Instance.gameObject.transform, false);
+            popup.transform.SetParent(GameController.Instance.gameObject.transform, false);
         }
         else
         {
@@ -280,9 +280,9 @@ public class UIManager : MonoBehaviour {
             PlayerPrefs.SetInt("GoldReward", gold);
             PlayerPrefs.SetInt("XpReward", xp);
 
-            GameObject loadingObj = Instantiate(LoadingObj) as GameObject;
+            GameObject loadingObj = Instantiate(LoadingObj);
             loadingObj.GetComponent<IM_Loading>().levelName("GamePlay");
-            loadingObj.gameObject.transform.SetParent(GameController.Instance.gameObject.transform, false);
+            loadingObj.transform.SetParent(GameController.Instance.gameObject.transform, false);
             // Adds the time spent since this scene loaded to a running total.
             PlayerPrefs.SetFloat("Timer", PlayerPrefs.GetFloat("Timer") + Time.timeSinceLevelLoad);
         }
