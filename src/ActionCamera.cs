@@ -164,14 +164,14 @@ public class ActionCamera : MonoBehaviour
         MainCamera.GetComponent<Camera>().enabled = false;
         Camera.SetActive(true);
         CanvasObj.SetActive(false);
-        Camera.transform.position = new Vector3(cameraInstTransform.position.x, cameraInstTransform.position.y, cameraInstTransform.position.z);
+        Camera.transform.position = cameraInstTransform.position;
         Camera.transform.LookAt(bullet.transform.position);
 
         // WaitForSeconds uses scaled time, so these waits stretch under a reduced timeScale.
         yield return new WaitForSeconds(0.0015f);
 
 
-        GameObject BulletEffect = Instantiate(BulletParticles, refBow.projectilePos.position, refBow.projectilePos.rotation);
+        Instantiate(BulletParticles, refBow.projectilePos.position, refBow.projectilePos.rotation);
 
         bulletTravel.BulletSpeed = 10;
         yield return new WaitForSeconds(0.1f);

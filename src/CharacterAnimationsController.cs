@@ -517,7 +517,6 @@ public class CharacterAnimationsController : MonoBehaviour
         // The object is destroyed only when deadReplacement is set. Otherwise the body stays in
         // place with its animator disabled.
         RagdollInstantiate();
-		GameController gameController = FindObjectOfType<GameController>();
     }
 
     public void StartWalking(float currentSpeed)

@@ -213,8 +213,7 @@ public class GameController : MonoBehaviour
                 PlayerPrefs.SetInt("curr_xp", delta);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
                 setHeaderUI("lvl", 1);
-                TextAsset b = Resources.Load("CustomData/PlayerLevels") as TextAsset;
-                readingXmlData(b.text);
+                readingXmlData((Resources.Load("CustomData/PlayerLevels") as TextAsset).text);
                 // The recursive call with 0 reloads currentXp and repeats the check against the
                 // next level's xpNeeded, so a gain past several targets raises one level each.
                 setHeaderUI("xp", 0);
@@ -264,12 +263,11 @@ public class GameController : MonoBehaviour
             PlayerPrefs.SetInt("CurrentLevel", 0);
         }
 
-        GameConstants Init_Constants = new GameConstants();
+        new GameConstants();
 
         setDefaultGamePrefs();
 
-        TextAsset a = Resources.Load("CustomData/PlayerLevels") as TextAsset;
-        readingXmlData(a.text);
+        readingXmlData((Resources.Load("CustomData/PlayerLevels") as TextAsset).text);
 
         // An empty name matches no task panel, so every task panel is hidden.
         OpenTask(string.Empty);
