@@ -91,7 +91,7 @@ public class GamePlayController : MonoBehaviour {
 
     public string[] missionObjectiveMsg;
 
-    public void UpdatePressText(int value)
+    public void UpdateProgressText(int value)
     {
         progressTxt.text = value+" Enemies left";
     }
@@ -487,31 +487,31 @@ public class GamePlayController : MonoBehaviour {
 
         LevelStatusMsg.gameObject.SetActive(true);
 
-        int randomStars;
+        int stars;
         // The star count comes from falldamage: above 100 gives 3 stars, above 50 gives 2, and
         // anything else gives 1.
         float health = playercontroller.Instance.falldamage;
 
         if (health > 100)
         {
-            randomStars = 3;
+            stars = 3;
         }
         else if (health > 50)
         {
-            randomStars = 2;
+            stars = 2;
         }
         else
         {
          
 
-            randomStars = 1;
+            stars = 1;
 
         }
 
         int updateIndex = 0;
 
         // StarsActive needs at least 3 entries for the 3-star case.
-        while (randomStars > 0) {
+        while (stars > 0) {
             StarsActive[updateIndex].SetActive(true);
 
             LeanTween.move(StarsActive[updateIndex].GetComponent<RectTransform>(), Vector3.zero, 0.5f).setEase(LeanTweenType.easeInOutBack);
@@ -519,7 +519,7 @@ public class GamePlayController : MonoBehaviour {
                 LevelAudio.PlayOneShot(LevelSound);
 
             yield return new WaitForSeconds (0.5f);
-            randomStars--;
+            stars--;
             updateIndex++;
         }
 

@@ -40,7 +40,7 @@ public class GameUp : MonoBehaviour
     /// Multiplier for every reward paid in collectReward. It starts at 1 and each finished rewarded
     /// video adds 1, so one video gives x2 and a second video would give x3.
     /// </summary>
-    private int counter = 1;
+    private int rewardMultiplier = 1;
 
     //XP Bars
     public Image xpBar;
@@ -396,8 +396,8 @@ public class GameUp : MonoBehaviour
     }
 
     /// <summary>
-    /// Pays cash, gold and score times counter, so a doubled reward applies to all three. It then
-    /// clears the stored results and destroys this screen.
+    /// Pays cash, gold and score times rewardMultiplier, so a doubled reward applies to all three.
+    /// It then clears the stored results and destroys this screen.
     /// </summary>
     public void collectReward()
     {
@@ -408,9 +408,9 @@ public class GameUp : MonoBehaviour
         }
 
         // The PlayerPrefs reads must happen before reset(), because reset deletes these keys.
-        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward") * counter);
-        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward") * counter);
-        GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore") * counter);
+        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward") * rewardMultiplier);
+        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward") * rewardMultiplier);
+        GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore") * rewardMultiplier);
         GamePlayController.isOver = false;
         reset();
     }
@@ -427,12 +427,12 @@ public class GameUp : MonoBehaviour
             messageBox.GetComponent<MessageBoxZalrotro>().UpdateMessage("congrats! reward has been doubled.");
 
             // Only the labels are multiplied here. The real payout happens in collectReward
-            // through counter.
-            counter++;//to get double on collect button
-            LevelRewardCash.text = (PlayerPrefs.GetInt("CashReward") * counter).ToString();
-            LevelRewardGold.text = (PlayerPrefs.GetInt("GoldReward") * counter).ToString();
-            BonusRewardCash.text = (PlayerPrefs.GetInt("LevelBonus") * counter).ToString();
-            ScoreTxt.text = (PlayerPrefs.GetInt("PlayerGameScore") * counter).ToString();
+            // through rewardMultiplier.
+            rewardMultiplier++;//to get double on collect button
+            LevelRewardCash.text = (PlayerPrefs.GetInt("CashReward") * rewardMultiplier).ToString();
+            LevelRewardGold.text = (PlayerPrefs.GetInt("GoldReward") * rewardMultiplier).ToString();
+            BonusRewardCash.text = (PlayerPrefs.GetInt("LevelBonus") * rewardMultiplier).ToString();
+            ScoreTxt.text = (PlayerPrefs.GetInt("PlayerGameScore") * rewardMultiplier).ToString();
         }
         else if (msg.Equals("incomplete"))
         {

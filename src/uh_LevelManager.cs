@@ -24,7 +24,7 @@ public class uh_LevelManager : MonoBehaviour
     public void EnemyDie()
     {
         kills++;
-        GamePlayController.Instance.UpdatePressText(GamePlayController.Instance.total_target - kills);
+        GamePlayController.Instance.UpdateProgressText(GamePlayController.Instance.total_target - kills);
         if (GamePlayController.Instance.total_target - kills == 0)
         {
             GamePlayController.Instance.LevelCompleted();

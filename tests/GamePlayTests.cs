@@ -165,7 +165,7 @@ public class GamePlayTests
     {
         Level();
 
-        GP.UpdatePressText(3);
+        GP.UpdateProgressText(3);
         Assert.Equal("3 Enemies left", Text("EnemiesLeft"));
         GP.getHitPoint("Head");
         Assert.Equal("Head Shot", Text("HitText"));
