@@ -24,7 +24,6 @@ public class GamePlayTests
         Wait(0.1f);
     }
 
-    // G1
     [Fact]
     public void ClockStartsWithTheGunChoiceAndTimeUpFailsTheMission()
     {
@@ -54,7 +53,6 @@ public class GamePlayTests
         Assert.Equal("Game Over", Text("GameOverTitle"));
     }
 
-    // G2
     [Fact]
     public void KillingTheLastTargetCompletesTheMissionAndOpensTheNextLevel()
     {
@@ -124,7 +122,6 @@ public class GamePlayTests
         }
     }
 
-    // G3
     [Fact]
     public void PauseFreezesTheLevelAndItsMenuResumesReplaysOrLeaves()
     {
@@ -159,7 +156,6 @@ public class GamePlayTests
         Assert.Equal("NONE", PlayerPrefs.GetString("GameStatus"));
     }
 
-    // G4
     [Fact]
     public void HudShowsEnemiesLeftHitsAndScoreAndSavesScoreAndBonus()
     {
@@ -183,7 +179,6 @@ public class GamePlayTests
         Assert.Equal(25, PlayerPrefs.GetInt("LevelBonus"));
     }
 
-    // G5
     [Fact]
     public void TwoBodyHitsKillAnEnemyWhichPaysDropsItsGunAndAlertsTheRest()
     {
@@ -300,7 +295,6 @@ public class GamePlayTests
         Assert.Same(post.GetComponent<AudioSource>(), post.AudioManager);
     }
 
-    // G6
     [Fact]
     public void EnemyBulletsHurtThePlayerAndExplosivesAndNoHitPointsEndTheLevel()
     {
@@ -333,7 +327,6 @@ public class GamePlayTests
         Assert.False(bullet.activeSelf);
     }
 
-    // G7
     [Fact]
     public void CiviliansAndHostagesActOutTheirTypeAndReactToHits()
     {
@@ -414,7 +407,6 @@ public class GamePlayTests
         Assert.Equal(new Vector3(-110f, 0f, 0f), runner.navMeshAgent.destination);
     }
 
-    // G8
     [Fact]
     public void PickupsCountTasksAndTheLastTaskCompletesTheMission()
     {
@@ -461,7 +453,6 @@ public class GamePlayTests
         Assert.Equal(0, ah_CollectItem.taskCompleted);
     }
 
-    // G9
     [Fact]
     public void DoorsOpenTheirWayForPlayersAndEnemies()
     {
@@ -479,7 +470,6 @@ public class GamePlayTests
         Assert.False(door.GetBool("DoorIn"));
     }
 
-    // G10
     [Fact]
     public void BulletCameraFollowsTheShotToTheHeadThenHandsBackToTheMainCamera()
     {
@@ -508,7 +498,6 @@ public class GamePlayTests
         Assert.False(cam.Camera.activeSelf);
     }
 
-    // G11
     [Fact]
     public void SlowMotionBulletFliesSpinsDownAndHandsItsHitToTheSniper()
     {
@@ -547,7 +536,6 @@ public class GamePlayTests
         return bullet;
     }
 
-    // G12
     [Fact]
     public void ArrowPointsAtTheCurrentWaypointAndLocatorAtItsTarget()
     {

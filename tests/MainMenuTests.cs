@@ -14,7 +14,6 @@ public class MainMenuTests
         return PlayerPrefs.GetInt(key);
     }
 
-    // M1
     [Fact]
     public void FirstStartShowsTheDefaultHeaderAndOpensLevelOne()
     {
@@ -31,7 +30,6 @@ public class MainMenuTests
         Assert.True(GC.UnlockAllButton.activeSelf);
     }
 
-    // M2
     [Fact]
     public void BackAndEscapeWalkBackToTheExitDialog()
     {
@@ -85,7 +83,6 @@ public class MainMenuTests
         Assert.Equal(new[] { 0f, 1f }, GC.Tasks.Select(t => t.GetComponent<CanvasGroup>().alpha));
     }
 
-    // M3
     [Fact]
     public void CashAndGoldButtonsCountUpAndSave()
     {
@@ -130,7 +127,6 @@ public class MainMenuTests
         Assert.Equal(0, Pref("total_gold"));
     }
 
-    // M4
     [Fact]
     public void PassingXpTargetsRaisesOneLevelEachAndKeepsTheOverflow()
     {
@@ -157,7 +153,6 @@ public class MainMenuTests
         Assert.Equal(new[] { 0, 2 }, new[] { Pref("curr_xp"), Pref("curr_lvl") });
     }
 
-    // M5
     [Fact]
     public void LevelButtonsSelectAndTheSavedLevelNeverDrops()
     {
@@ -172,7 +167,6 @@ public class MainMenuTests
         Assert.Equal(new[] { 2, 2 }, new[] { Pref("level"), Pref("CurrentLevel") });
     }
 
-    // M6
     [Fact]
     public void SoundAndMusicSettingsSwitchTheirIndicatorsAndSources()
     {
@@ -196,7 +190,6 @@ public class MainMenuTests
         Assert.Equal(new[] { true, false }, buttons.MusicOn.Select(o => o.activeSelf));
     }
 
-    // M7
     [Fact]
     public void MissionSelectionShowsTheLevelAndPlaysIt()
     {
@@ -263,7 +256,6 @@ public class MainMenuTests
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
-    // M8
     [Fact]
     public void DoneDailyMissionCountsItsCooldownAndSavesItOnQuitAndPause()
     {
@@ -304,7 +296,6 @@ public class MainMenuTests
         Assert.Equal(86400f, PlayerPrefs.GetFloat("DailyMissionRemainingTime"));
     }
 
-    // M9
     [Fact]
     public void PurchasesChangeNothingUntilPaid()
     {
@@ -366,7 +357,6 @@ public class MainMenuTests
         Assert.True(buttons.UnlockAllPopUp.activeSelf);
     }
 
-    // M10
     [Fact]
     public void GunStoreShowsBuysEquipsAndReportsAnEquippedGun()
     {
@@ -421,7 +411,6 @@ public class MainMenuTests
         Assert.Equal("Dragunov", PlayerPrefs.GetString("Sniper_CurrentGunName"));
     }
 
-    // M11
     static void MissionResults(string status, int xp = 60)
     {
         PlayerPrefs.SetString("GameStatus", status);
@@ -496,7 +485,6 @@ public class MainMenuTests
         Assert.False(PlayerPrefs.HasKey("GameStatus"));
     }
 
-    // M12
     [Fact]
     public void CashAndGoldBurstsStopAfterASecondWhileEnergyKeepsPlaying()
     {

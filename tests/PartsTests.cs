@@ -5,7 +5,6 @@ using static Play;
 
 public class PartsTests
 {
-    // O1
     [Fact]
     public void GameConstantsSeedOnlyMissingKeysAndCountUp()
     {
@@ -27,7 +26,6 @@ public class PartsTests
         Assert.Equal(new[] { 1, 1 }, new[] { GameConstants.getGameChiefs(), GameConstants.getGameContracts() });
     }
 
-    // O2
     [Fact]
     public void SingletonIsMadeOnDemandOnAKeptHostAndRunsActionsAfterRoutines()
     {
@@ -57,7 +55,6 @@ public class PartsTests
         yield return new WaitForSeconds(seconds);
     }
 
-    // O3
     [Fact]
     public void CustomParticlesSimulateInRealTimeWhileTimeIsStopped()
     {
@@ -70,7 +67,6 @@ public class PartsTests
         Assert.InRange(particles.time, 0.95f, 1.05f);
     }
 
-    // O4
     [Fact]
     public void TerroristMaterialDressesEveryRenderer()
     {
@@ -82,7 +78,6 @@ public class PartsTests
         Assert.All(dress.AllMat, r => Assert.Same(camo, r.material));
     }
 
-    // O5
     [Fact]
     public void GameControlQuitsOnEscape()
     {
