@@ -153,10 +153,10 @@ public class GunStore : MonoBehaviour
 
                         // Stats are on a 0–100 scale, for example Range 75 gives a fill of 0.75.
                         // Values above 100 show a full bar.
-                        rangeBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Range * 1 / 100;
-                        clipBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Clip * 1 / 100;
-                        damageBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Damage * 1 / 100;
-                        accuracyBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Accuracy * 1 / 100;
+                        rangeBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Range / 100;
+                        clipBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Clip / 100;
+                        damageBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Damage / 100;
+                        accuracyBar.fillAmount = (float)GunData.AllGuns[i].listOfGuns[j].Accuracy / 100;
 
                         if (TypeOfGun.Equals("Sniper"))
                         {
