@@ -665,7 +665,7 @@ public class GameController : MonoBehaviour
 
         foreach (GameObject element in ObjectsOnCanvas)
         {
-            if (element.gameObject.name.Equals(name))
+            if (element.name.Equals(name))
             {
                 element.SetActive(true);
             }

@@ -94,8 +94,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject gameObject { get { return this; } }
-
         public GameObject() : this("New Game Object")
         {
         }
